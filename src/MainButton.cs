@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Assets;
+
+namespace Assets
+{
+    public class MainButton : MonoBehaviour
+    {
+        /// <summary>
+        /// Both end screens return to the menu from here.
+        /// </summary>
+        void OnMouseDown()
+        {
+            // Open "Main Menu" scene
+            SceneManager.LoadScene("Main Menu");
+        }
+    }
+}
