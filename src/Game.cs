@@ -239,17 +239,14 @@ namespace Assets
                             }
                         }
 
-                        // The win check is not reached here on a zero cell itself; the recursive
-                        // reveals reach it through their own nonzero neighbours.
                         if(remainbombes != remainBombeAmount)
                         {
                             GameObject.Find("current bombe").GetComponent<Text>().text = remainBombeAmount.ToString() + " Flag remaining";
                         }
                     }
-                    else
-                    {
-                        CheckWinAndDo();
-                    }
+                    // Revealing a safe cell of either kind can win, a zero cell whose neighbours
+                    // are all revealed already included.
+                    CheckWinAndDo();
                 }
             }
         }
