@@ -5,9 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The engine's state is static, so the tests run one at a time, each from a fresh "Main Menu".
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
+// The engine's state is static: the tests stay in this one class, which xunit runs one test at a
+// time, each from a fresh "Main Menu".
 public class JobTests
 {
     // Replay pressed before any round has ended: the first thing the tests do.
