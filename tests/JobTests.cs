@@ -41,9 +41,12 @@ public class JobTests
         Program.Do("Board Heigth=" + height);
         Program.Do("Bombe Amount=" + mines);
         Program.Do("click Play");
-        foreach (BombeEvents cell in Cells().Where(c => at.Length > 0))
+        if (at.Length > 0)
         {
-            cell.bombed = at.Contains(cell.name);
+            foreach (BombeEvents cell in Cells())
+            {
+                cell.bombed = at.Contains(cell.name);
+            }
         }
     }
 
