@@ -233,7 +233,7 @@ namespace Assets
                                         remainBombeAmount++;
                                     }
                                     // Neighbours of a zero cell hold no mines, so this recursion
-                                    // never ends the game.
+                                    // never loses the game.
                                     CaseChecked(bombs[i,u]);
                                 }
                             }
