@@ -9,7 +9,7 @@ namespace Assets
         /// </summary>
         void OnMouseDown()
         {
-                UnityEngine.Application.Quit();
+                Application.Quit();
         }
 
 

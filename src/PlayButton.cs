@@ -39,8 +39,8 @@ namespace Assets
             GameObject gameObject = new GameObject();
             gameObject.name = "Game";
             // Fields set below take effect because Start only runs on the next frame.
-            gameObject.AddComponent<Assets.Game>();
-            Assets.Game game = gameObject.GetComponent<Assets.Game>();
+            gameObject.AddComponent<Game>();
+            Game game = gameObject.GetComponent<Game>();
             // int.Parse throws on empty or non-numeric input, leaving the scene half-built.
             game.boardwidth = int.Parse(GameObject.Find("Board Width").GetComponent<InputField>().text);
             // The lookup name must match the field in the menu scene exactly, spelling included.

@@ -36,12 +36,12 @@ namespace Assets
             //Display everything
             GameObject gameObject = new GameObject();
             gameObject.name = "Game";
-            gameObject.AddComponent<Assets.Game>();
-            Assets.Game game = gameObject.GetComponent<Assets.Game>();
+            gameObject.AddComponent<Game>();
+            Game game = gameObject.GetComponent<Game>();
             // The static defaults apply if no round has ended yet.
-            game.boardwidth = Assets.Static.boardwidth;
-            game.boardheight = Assets.Static.boardheight;
-            game.bombeAmount = Assets.Static.bombeAmount;
+            game.boardwidth = Static.boardwidth;
+            game.boardheight = Static.boardheight;
+            game.bombeAmount = Static.bombeAmount;
             game.cam = camera;
         }
     }
