@@ -30,7 +30,7 @@ namespace Assets
             ui.transform.SetParent(transform.parent); // Set parent if needed
             Canvas canvas = ui.AddComponent<Canvas>();
             canvas.renderMode = RenderMode.ScreenSpaceCamera;
-            canvas.planeDistance = (9);
+            canvas.planeDistance = 9;
             canvas.worldCamera = cam;
             CanvasScaler canvasScaler = ui.AddComponent<CanvasScaler>();
             canvasScaler.screenMatchMode = CanvasScaler.ScreenMatchMode.MatchWidthOrHeight;
@@ -278,7 +278,7 @@ namespace Assets
             Static.boardwidth = boardwidth;
             Static.bombeAmount = bombeAmount;
             SceneManager.UnloadSceneAsync(SceneManager.GetActiveScene(),UnloadSceneOptions.UnloadAllEmbeddedSceneObjects);
-            SceneManager.LoadScene((win?"WIN":"LOOSE"));
+            SceneManager.LoadScene(win?"WIN":"LOOSE");
             
         }
     }
