@@ -45,14 +45,14 @@ namespace Assets
             float realheight = height / (boardheight + 1);
             scale = new Vector3(realWidth, realheight, 1);
 
-            GameObject gameObject2 = new GameObject();
-            gameObject2.name = "current bombe";
-            gameObject2.transform.SetParent(canvas.transform);
-            Text text = gameObject2.AddComponent<Text>();
+            GameObject label = new GameObject();
+            label.name = "current bombe";
+            label.transform.SetParent(canvas.transform);
+            Text text = label.AddComponent<Text>();
             Vector3 uiScale = ui.GetComponent<RectTransform>().localScale;
             // 243 reference pixels above centre, converted to world units through the canvas
             // scale.
-            gameObject2.transform.position = new Vector3(0, 243 * canvas.transform.localScale.y,0);
+            label.transform.position = new Vector3(0, 243 * canvas.transform.localScale.y,0);
             Vector3 currentScale = text.rectTransform.localScale;
             text.rectTransform.localScale = new Vector3(currentScale.x * uiScale.x, currentScale.y * uiScale.y, currentScale.z * uiScale.z);
 
@@ -92,14 +92,14 @@ namespace Assets
 
             // Only counts down on a fresh cell, so duplicates are redrawn and exactly bombeAmount
             // mines are placed.
-            for (int u = bombeAmount; u > 0;)
+            for (int remaining = bombeAmount; remaining > 0;)
             {
-                int i = Random.Range(0, boardwidth);
+                int x = Random.Range(0, boardwidth);
                 int y = Random.Range(0, boardheight);
-                if (!bombs[i, y].bombed)
+                if (!bombs[x, y].bombed)
                 {
-                    bombs[i, y].bombed = true;
-                    u--;
+                    bombs[x, y].bombed = true;
+                    remaining--;
                 }
             }
         }
@@ -256,18 +256,18 @@ namespace Assets
         /// </summary>
         private int GetBombeAround(BombeEvents bombe)
         {
-            int truc = 0;
+            int count = 0;
             for (int i = bombe.x-1; i <= bombe.x + 1; i++)
             {
                 for (int u = bombe.y-1; u <= bombe.y + 1; u++)
                 {
                     if (i >= 0 && i < bombs.GetLength(0) && u >= 0 && u < bombs.GetLength(1) && bombs[i, u].bombed)
                     {
-                        truc++;
+                        count++;
                     }
                 }
             }
-            return truc;
+            return count;
         }
 
         private void EndGame(bool win)
